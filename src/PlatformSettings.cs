@@ -10,7 +10,8 @@ public class PlatformSettings : MonoBehaviour {
     public enum Platform {
         UNITY_EDITOR,
         UNITY_TABLET,
-        UNITY_MOBILE
+        UNITY_MOBILE,
+        All
     }
 
     ////////////// Declarations of variables
