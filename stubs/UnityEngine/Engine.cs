@@ -119,12 +119,20 @@ namespace UnityEngine
             return all.FindAll(go => go.transform.parent == null);
         }
 
+        static List<GameObject> s_order;
+
+        /// <summary>The hierarchy has changed: the order of the objects is worked out again.</summary>
+        internal static void Changed() { s_order = null; }
+
         /// <summary>Every live object, parents before children, later siblings after earlier ones.</summary>
         internal static List<GameObject> Objects()
         {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject root in Roots()) AddTree(root.transform, list);
-            return list;
+            if (s_order == null)
+            {
+                s_order = new List<GameObject>();
+                foreach (GameObject root in Roots()) AddTree(root.transform, s_order);
+            }
+            return s_order;
         }
 
         static void AddTree(Transform t, List<GameObject> list)
@@ -280,6 +288,7 @@ namespace UnityEngine
                 all.Remove(g);
             }
             if (gos.Count > 0 && gos[0].transform.m_parent != null) gos[0].transform.m_parent.children.Remove(gos[0].transform);
+            Changed();
         }
 
         internal static void DestroyAll()

@@ -60,6 +60,7 @@ namespace UnityEngine
             m_transform.gameObject = this;
             components.Add(m_transform);
             Engine.all.Add(this);
+            Engine.Changed();
         }
 
         public Transform transform { get { return m_transform; } }

@@ -28,6 +28,7 @@ namespace UnityEngine
             if (m_parent != null) m_parent.children.Remove(this);
             m_parent = p;
             if (p != null) p.children.Add(this);
+            Engine.Changed();
             if (worldPositionStays)
             {
                 position = pos;
