@@ -44,6 +44,7 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             DestroyAll();
+            HasQuit = false;
             loading = true;
             try { s_scenes[name](); }
             finally { loading = false; }
