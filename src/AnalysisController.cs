@@ -93,8 +93,9 @@ public class AnalysisController : GameController {
 
 	public float GetReactionTime() {
 		// Seconds between the selected symbol's start and the tap, e.g. a tap at 3.42 after a
-		// start at 2.90 gives 0.52.
-		return m_analysisGame.TapTime - m_symbolController.TimeStart(m_symbolController.SelectedSymbol);
+		// start at 2.90 gives 0.52. The symbols come round again, so the time is taken within
+		// one slot, whose length is TimeStart(1).
+		return (m_analysisGame.TapTime - m_symbolController.TimeStart(m_symbolController.SelectedSymbol)) % m_symbolController.TimeStart(1);
 	}
 
 	public void Tapped() {

@@ -77,12 +77,13 @@ public class MinigameTests
         Assert.Equal("OUT", Play.Text(Gong + "P2/ReactionTime"));
         SymbolController symbols = Play.Get<SymbolController>(Gong + "Symbols");
         Assert.True(Play.Shown(Gong + "Symbols/Anchor"));
+        host.Wait(4.2f);
         WaitFor(host, () => symbols.ShownSymbol == symbols.SelectedSymbol);
         Play.Run(host, "tap 1");
         Timer round = Play.Get<Timer>(Gong + "RoundTimer");
         float reaction = Seconds(Play.Text(Gong + "P1/ReactionTime"));
         Assert.InRange(reaction, 0, 1);
-        Assert.Equal(symbols.TimeStart(symbols.SelectedSymbol) + reaction, Play.Get<AnalysisGame>(Gong + "P1").TapTime, 2);
+        Assert.Equal(4 + symbols.TimeStart(symbols.SelectedSymbol) + reaction, Play.Get<AnalysisGame>(Gong + "P1").TapTime, 2);
         Assert.Equal(10 - Play.Get<AnalysisGame>(Gong + "P1").TapTime, Score(Gong, 1), 3);
         Assert.Equal("GongHit", Play.Get<Image>(Gong + "P1/Gong").sprite.name);
         Assert.Equal(new Vector2(0.5f, 0.5f), Play.Get<RectTransform>(Gong + "P1/Stick").anchorMax);
