@@ -83,7 +83,7 @@ public class TapFasterNinjaController : MonoBehaviour,e.IPointerDownHandler, e.I
 			index = 1;
 		}
 
-		splinter[index].Reuse(splinter[index],splinterPos.transform.position,splinterPos.transform.rotation);
+		splinter[index].Reuse(splinter[index],splinterPos.transform.position,splinterPos.transform.rotation).GetComponent<SplinterAnimationController>().Activate();
 		m_image.texture = m_texture[m_leftOrRight];
 		m_controller.Tap();
 	}

@@ -12,7 +12,10 @@ public class ForestFrenzyTests
         Assert.Equal("0 points", Play.Text(Canvas + "P1/Score"));
         host.Wait(2.1f);
         for (int i = 0; i < 6; i++) Play.Run(host, "tap 1", "wait 0.2");
-        for (int i = 0; i < 3; i++) Play.Run(host, "tap 2", "wait 0.2");
+        for (int i = 0; i < 2; i++) Play.Run(host, "tap 2", "wait 0.2");
+        Play.Run(host, "tap 2");
+        Assert.Single(Host.PlayerObject(2).transform.GetComponentsInChildren<Splinter>());
+        Assert.True(Play.Shown(Canvas + "P2/Tree/Crack1"));
         Assert.Equal("6 points", Play.Text(Canvas + "P1/Score"));
         Assert.Equal("3 points", Play.Text(Canvas + "P2/Score"));
         Assert.Equal("Stand", Play.Get<UnityEngine.UI.RawImage>(Canvas + "P1/Ninja").texture.name);
