@@ -23,7 +23,7 @@ namespace UnityEngine
             for (Type t = type; t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
                     Type ft = f.FieldType;
                     if (Serializable(ft) || (ft.IsArray && Serializable(ft.GetElementType())) || (IsList(ft) && Serializable(ft.GetGenericArguments()[0])))
                         yield return f;
