@@ -82,8 +82,9 @@ public sealed class Host
             case "show": output.AddRange(Show()); return output;
             default: output.Add("unknown command: " + w[0]); return output;
         }
+        if (Engine.HasQuit) return output;
         // A button's press takes a frame, as a touch does.
-        if (!Engine.HasQuit && Array.IndexOf(new[] { "wait", "tap", "miss", "key" }, w[0]) < 0) Engine.Step(Frame);
+        if (Array.IndexOf(new[] { "wait", "tap", "miss", "key" }, w[0]) < 0) Engine.Step(Frame);
         Dictionary<string, string> texts = Texts();
         foreach (KeyValuePair<string, string> t in texts)
         {
