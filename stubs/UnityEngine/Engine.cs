@@ -72,7 +72,7 @@ namespace UnityEngine
             while (more)
             {
                 more = false;
-                foreach (MonoBehaviour mb in Behaviours())
+                foreach (MonoBehaviour mb in FindAll<MonoBehaviour>())
                     if (mb.onState && !mb.started)
                     {
                         mb.started = true;
@@ -80,7 +80,7 @@ namespace UnityEngine
                         Send(mb, "Start");
                     }
             }
-            foreach (MonoBehaviour mb in Behaviours())
+            foreach (MonoBehaviour mb in FindAll<MonoBehaviour>())
                 if (mb.onState && mb.started) Send(mb, "Update");
             foreach (Invocation i in invokes.ToArray())
             {
@@ -140,15 +140,6 @@ namespace UnityEngine
         {
             list.Add(t.gameObject);
             foreach (Transform c in t.children.ToArray()) AddTree(c, list);
-        }
-
-        static List<MonoBehaviour> Behaviours()
-        {
-            List<MonoBehaviour> list = new List<MonoBehaviour>();
-            foreach (GameObject go in Objects())
-                foreach (Component c in go.components)
-                    if (c is MonoBehaviour) list.Add((MonoBehaviour)c);
-            return list;
         }
 
         internal static object Send(MonoBehaviour target, string method, params object[] args)
@@ -300,7 +291,7 @@ namespace UnityEngine
 
         internal static void Quit()
         {
-            foreach (MonoBehaviour mb in Behaviours())
+            foreach (MonoBehaviour mb in FindAll<MonoBehaviour>())
                 if (mb.gameObject.activeInHierarchy) Send(mb, "OnApplicationQuit");
             DestroyAll();
             HasQuit = true;

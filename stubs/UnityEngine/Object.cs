@@ -38,11 +38,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object FindObjectOfType(Type type)
         {
-            foreach (GameObject go in Engine.Objects())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (type.IsInstanceOfType(c) && c) return c;
-            return null;
+            return Engine.FindAll<Component>().Find(c => type.IsInstanceOfType(c) && c && c.gameObject.activeInHierarchy);
         }
     }
 

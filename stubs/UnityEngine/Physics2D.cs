@@ -53,12 +53,7 @@ namespace UnityEngine
 
         static List<Collider2D> Colliders()
         {
-            List<Collider2D> list = new List<Collider2D>();
-            foreach (GameObject go in Engine.Objects())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is Collider2D && ((Collider2D)c).enabled) list.Add((Collider2D)c);
-            return list;
+            return Engine.FindAll<Collider2D>().FindAll(c => c.enabled && c.gameObject.activeInHierarchy);
         }
 
         /// <summary>With a zero direction the ray is a point: the topmost collider holding it.</summary>
@@ -119,11 +114,8 @@ namespace UnityEngine
 
         internal static void Step(float deltaTime)
         {
-            foreach (GameObject go in Engine.Objects())
-            {
-                Rigidbody2D rb = go.GetComponent<Rigidbody2D>();
-                if (rb && go.activeInHierarchy) go.transform.position += (Vector3)(rb.velocity * deltaTime);
-            }
+            foreach (Rigidbody2D rb in Engine.FindAll<Rigidbody2D>())
+                if (rb.gameObject.activeInHierarchy) rb.transform.position += (Vector3)(rb.velocity * deltaTime);
             List<Collider2D> cols = Colliders();
             HashSet<Tuple<Collider2D, Collider2D>> now = new HashSet<Tuple<Collider2D, Collider2D>>();
             for (int i = 0; i < cols.Count; i++)
