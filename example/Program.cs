@@ -155,7 +155,7 @@ public sealed class Host
         }
         for (float y = r.y + 10; y < r.y + r.height; y += 20)
             for (float x = r.x + 10; x < r.x + r.width; x += 20)
-                if (!Physics2D.Raycast(new Vector2(x, y), Vector2.zero).collider && y > player.transform.position.y)
+                if (y > player.transform.position.y && !Physics2D.Raycast(new Vector2(x, y), Vector2.zero).collider)
                     return new Vector2(x, y);
         return new Vector2(r.x + 10, r.y + r.height - 10);
     }
