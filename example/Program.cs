@@ -155,9 +155,20 @@ public sealed class Host
         }
         for (float y = r.y + 10; y < r.y + r.height; y += 20)
             for (float x = r.x + 10; x < r.x + r.width; x += 20)
-                if (y > player.transform.position.y && !Physics2D.Raycast(new Vector2(x, y), Vector2.zero).collider)
+                if (y > player.transform.position.y && Empty(new Vector2(x, y), player))
                     return new Vector2(x, y);
         return new Vector2(r.x + 10, r.y + r.height - 10);
+    }
+
+    /// <summary>No collider holds the point, nor any target's touch area.</summary>
+    static bool Empty(Vector2 point, GameObject player)
+    {
+        foreach (AccuracyTarget target in player.transform.GetComponentsInChildren<AccuracyTarget>())
+        {
+            RectTransform area = (RectTransform)target.transform;
+            if (area.rect.Contains(area.InverseTransformPoint(point))) return false;
+        }
+        return !Physics2D.Raycast(point, Vector2.zero).collider;
     }
 
     /// <summary>Finds an object by its path of names, inactive ones too.</summary>
