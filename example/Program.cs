@@ -75,8 +75,8 @@ public sealed class Host
             case "close": Click(); Find("OptionsPanel").SetActive(false); break;
             case "music": Find("OptionsPanel/Music").GetComponent<Slider>().value = Number(arg); break;
             case "sfx": Find("OptionsPanel/SFX").GetComponent<Slider>().value = Number(arg); break;
-            case "volume": Find("AudioPanel/" + arg + "/Volume").GetComponent<Slider>().value = Number(w[2]); break;
-            case "mute": Find("AudioPanel/" + arg + "/Sound").GetComponent<Toggle>().isOn = w[2] != "on"; break;
+            case "volume": Find("OptionsPanel/AudioPanel/" + arg + "/Volume").GetComponent<Slider>().value = Number(w[2]); break;
+            case "mute": Find("OptionsPanel/AudioPanel/" + arg + "/Sound").GetComponent<Toggle>().isOn = w[2] != "on"; break;
             case "main": Engine.FindAll<AppQuit>()[0].GoToMain(); break;
             case "quit": Engine.FindAll<AppQuit>()[0].Quit(); break;
             case "show": output.AddRange(Show()); return output;

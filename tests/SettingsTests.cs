@@ -29,26 +29,28 @@ public class SettingsTests
     }
 
     [Fact]
-    public void AudioChannelsAreSavedOnQuitAndRestoredByTheNextRun()
+    public void AudioChannelsAreSavedOnCloseAndQuitAndRestoredByTheNextRun()
     {
-        Host host = Play.Start("volume BGM 0.3", "mute SFX on");
+        Host host = Play.Start("options", "volume BGM 0.3", "mute SFX on");
         Assert.Equal(0.3f, Singleton<AudioManager>.Instance.GetVolume(AudioManager.Audio.BGM));
         Assert.Equal(0.3f, Play.Get<AudioSource>("MenuMusic").volume);
         Assert.True(Singleton<AudioManager>.Instance.GetMute(AudioManager.Audio.SFX));
-        Assert.False(Play.Get<Toggle>("AudioPanel/SFX/Sound").isOn);
-        Assert.False(Play.Shown("AudioPanel/BGMVolume"));
-        Singleton<AudioManager>.Instance.Save();
-        Assert.Equal("BGM 0.30", Play.Text("AudioPanel/BGMVolume"));
+        Assert.False(Play.Shown("OptionsPanel/AudioPanel/BGMVolume"));
+        Play.Run(host, "close", "main", "wait 4", "options");
+        Assert.Equal("BGM 0.30", Play.Text("OptionsPanel/AudioPanel/BGMVolume"));
+        Assert.True(Singleton<AudioManager>.Instance.GetMute(AudioManager.Audio.SFX));
         Play.Run(host, "volume BGM 0.6", "quit");
         Assert.True(Engine.HasQuit);
         Assert.Equal(0.6f, PlayerPrefs.GetFloat("BGM.volume"));
         Assert.Equal(1, PlayerPrefs.GetInt("SFX.mute"));
 
-        Play.Run(new Host(), "wait 3.5");
+        Play.Run(new Host(), "wait 3.5", "options");
         Assert.Equal(0.6f, Singleton<AudioManager>.Instance.GetVolume(AudioManager.Audio.BGM));
-        Assert.Equal(0.6f, Play.Get<Slider>("AudioPanel/BGM/Volume").value);
-        Assert.Equal(1f, Play.Get<Slider>("AudioPanel/SFX/Volume").value);
-        Assert.Equal("BGM 0.60", Play.Text("AudioPanel/BGMVolume"));
+        Assert.Equal(0.6f, Play.Get<Slider>("OptionsPanel/AudioPanel/BGM/Volume").value);
+        Assert.Equal(1f, Play.Get<Slider>("OptionsPanel/AudioPanel/SFX/Volume").value);
+        Assert.False(Play.Get<Toggle>("OptionsPanel/AudioPanel/SFX/Sound").isOn);
+        Assert.True(Play.Get<Toggle>("OptionsPanel/AudioPanel/BGM/Sound").isOn);
+        Assert.Equal("BGM 0.60", Play.Text("OptionsPanel/AudioPanel/BGMVolume"));
     }
 
     [Fact]

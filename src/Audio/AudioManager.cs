@@ -51,9 +51,9 @@ namespace Audio
                     sources[i] = gameObject.AddComponent<AudioSource>();
                     if (Utility.ElementPrefs.HasKey(c.ToString() + ".volume"))
                     {
-                        // Only volume is restored here; the saved mute flag is written by Save but
-                        // not read back in this method.
+                        // Save writes the volume and the mute flag together; both are restored here.
                         sources[i].volume = Utility.ElementPrefs.GetFloat(c.ToString() + ".volume");
+                        sources[i].mute = Utility.ElementPrefs.GetBool(c.ToString() + ".mute");
                     }
                 }
             }
