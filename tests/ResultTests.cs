@@ -74,30 +74,35 @@ public class ResultTests
     [Fact]
     public void TournamentRanksTheMatchesAndEndsWithTheFinalRanking()
     {
-        Host host = Play.Start("tournament on", "play 0");
-        Match(host, "wait 3.2", "tap 2");
+        Host host = Play.Start("players 3", "tournament on", "play 0");
+        Match(host, "wait 3.2", "tap 2", "tap 2", "tap 3");
         Assert.True(Play.Shown("RankWindow"));
         Assert.True(Play.Shown("Menu"));
-        Assert.Equal("2nd", Play.Text("RankWindow/Rank1"));
-        Assert.Equal("1st", Play.Text("RankWindow/Rank2"));
-        Assert.Equal(new[] { 20, 30 }, new[] { Points(1), Points(2) });
+        Assert.Equal(new[] { "3rd", "1st", "2nd" }, new[] { Play.Text("RankWindow/Rank1"), Play.Text("RankWindow/Rank2"), Play.Text("RankWindow/Rank3") });
+        Assert.Equal(new[] { 10, 30, 20 }, new[] { Points(1), Points(2), Points(3) });
         RankIconController[] icons = Engine.FindAll<RankIconController>().ToArray();
         Assert.True(icons[1].transform.position.y > icons[0].transform.position.y);
         Assert.Equal("Avatar2", Play.Get<UnityEngine.UI.Image>("FinalRanking").sprite.name);
 
         Play.Run(host, "continue");
-        Assert.True(Play.Shown("GameManager/GameScreen2/ReactionTimeCanvas"));
+        Assert.True(Play.Shown("GameManager/GameScreen3/ReactionTimeCanvas"));
         Match(host, AllOut);
         Play.Run(host, "continue");
-        Assert.True(Play.Shown("GameManager/GameScreen2/AnalysisCanvas"));
+        Assert.True(Play.Shown("GameManager/GameScreen3/AnalysisCanvas"));
         Match(host, AllOut);
         Play.Run(host, "continue");
-        Assert.True(Play.Shown("GameManager/GameScreen2/AccuracyCanvas"));
+        Assert.True(Play.Shown("GameManager/GameScreen3/AccuracyCanvas"));
         Match(host, Nobody);
         Assert.False(GameManager.m_tieBreaker);
         Play.Run(host, "continue");
         Assert.True(Play.Shown("FinalRanking"));
         Assert.Equal("Avatar2", Play.Get<UnityEngine.UI.Image>("FinalRanking").sprite.name);
+        Assert.Equal(new[] { true, true, true, false }, FinalIcons());
+    }
+
+    static bool[] FinalIcons()
+    {
+        return new[] { Play.Shown("FinalRanking/Icon1"), Play.Shown("FinalRanking/Icon2"), Play.Shown("FinalRanking/Icon3"), Play.Shown("FinalRanking/Icon4") };
     }
 
     [Fact]
@@ -127,5 +132,6 @@ public class ResultTests
         Play.Run(host, "continue");
         Assert.True(Play.Shown("FinalRanking"));
         Assert.Equal("Avatar1", Play.Get<UnityEngine.UI.Image>("FinalRanking").sprite.name);
+        Assert.Equal(new[] { true, true, false, false }, FinalIcons());
     }
 }
