@@ -39,6 +39,12 @@ public sealed class Host
         output.Add("> " + line.Trim());
         GameManager manager = UnityEngine.Object.FindObjectOfType<GameManager>();
         string arg = w.Length > 1 ? w[1] : "";
+        string wanted = Wanted(w[0], arg, w.Length > 2 ? w[2] : "");
+        if (wanted != null)
+        {
+            output.Add("wrong argument: " + w[0] + " takes " + wanted);
+            return output;
+        }
         switch (w[0])
         {
             case "wait": Wait(Number(arg)); break;
@@ -103,6 +109,27 @@ public sealed class Host
     }
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    static bool IsNumber(string s) { float f; return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f); }
+
+    static bool Whole(string s, int low, int high) { int n; return int.TryParse(s, out n) && n >= low && n <= high; }
+
+    /// <summary>What a known command takes, when the arguments given are wrong or missing; else null.</summary>
+    static string Wanted(string command, string arg, string value)
+    {
+        bool channel = Array.IndexOf(new[] { "BGM", "SFX", "VOICE" }, arg) >= 0;
+        switch (command)
+        {
+            case "wait": case "music": case "sfx": return IsNumber(arg) ? null : "a number";
+            case "tap": case "miss":
+                return Whole(arg, 1, GameManager.m_playerCount) ? null : "a player from 1 to " + GameManager.m_playerCount;
+            case "players": return arg == "+" || arg == "-" || Whole(arg, 2, 4) ? null : "+, - or a count from 2 to 4";
+            case "play": return Whole(arg, 0, 3) ? null : "a game from 0 to 3";
+            case "volume": return channel && IsNumber(value) ? null : "BGM, SFX or VOICE and a number";
+            case "mute": return channel && (value == "on" || value == "off") ? null : "BGM, SFX or VOICE and on or off";
+        }
+        return null;
+    }
 
     /// <summary>A menu button's press: its click sound on the effects volume and on the SFX channel.</summary>
     static void Click()

@@ -50,4 +50,19 @@ public class ForestFrenzyTests
         Assert.Equal("3", Play.Text("Menu/PlayerCount"));
         Assert.Equal("3", Play.Get<UnityEngine.UI.Image>("Menu/Number").sprite.name);
     }
+
+    [Fact]
+    public void AMistypedCommandIsAnsweredInOneLineAndTheRoundGoesOn()
+    {
+        Host host = Play.Start("play 0", "wait 3.2");
+        foreach (string bad in new[] { "wait", "tap 3", "players 9" })
+        {
+            System.Collections.Generic.List<string> output = host.Run(bad);
+            Assert.Equal(2, output.Count);
+            Assert.StartsWith("wrong argument: ", output[1]);
+        }
+        Play.Run(host, "tap 1");
+        Assert.Equal("1 points", Play.Text(Canvas + "P1/Score"));
+        Assert.Equal(2, GameManager.m_playerCount);
+    }
 }
