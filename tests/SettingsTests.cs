@@ -35,6 +35,7 @@ public class SettingsTests
         Assert.Equal(0.3f, Singleton<AudioManager>.Instance.GetVolume(AudioManager.Audio.BGM));
         Assert.Equal(0.3f, Play.Get<AudioSource>("MenuMusic").volume);
         Assert.True(Singleton<AudioManager>.Instance.GetMute(AudioManager.Audio.SFX));
+        Assert.False(Play.Get<Toggle>("OptionsPanel/AudioPanel/SFX/Sound").isOn);
         Assert.False(Play.Shown("OptionsPanel/AudioPanel/BGMVolume"));
         Play.Run(host, "close", "main", "wait 4", "options");
         Assert.Equal("BGM 0.30", Play.Text("OptionsPanel/AudioPanel/BGMVolume"));
