@@ -54,7 +54,12 @@ public class ForestFrenzyTests
     [Fact]
     public void AMistypedCommandIsAnsweredInOneLineAndTheRoundGoesOn()
     {
-        Host host = Play.Start("play 0", "wait 3.2");
+        // Back on the loader, the menu's commands wait for the menu.
+        Host host = Play.Start("main");
+        System.Collections.Generic.List<string> early = host.Run("play 0");
+        Assert.Equal(2, early.Count);
+        Assert.StartsWith("not yet: ", early[1]);
+        Play.Run(host, "wait 3.5", "play 0", "wait 3.2");
         foreach (string bad in new[] { "wait", "tap 3", "players 9" })
         {
             System.Collections.Generic.List<string> output = host.Run(bad);
