@@ -46,7 +46,8 @@ public sealed class Host
             return output;
         }
         // While the loader shows, the game scene's buttons and pads do not exist yet.
-        string[] onMenu = { "tap", "miss", "players", "tournament", "play", "next", "continue", "pause", "resume", "menu", "options", "close", "music", "sfx", "volume", "mute" };
+        string[] onMenu = { "tap", "miss", "players", "tournament", "play", "next", "continue", "pause",
+            "resume", "menu", "options", "close", "music", "sfx", "volume", "mute" };
         if (manager == null && Array.IndexOf(onMenu, w[0]) >= 0)
         {
             output.Add("not yet: the menu shows once the loader is gone (3 s), so wait");
