@@ -55,6 +55,8 @@ public class ResultTests
         Assert.True(Play.Shown("Menu"));
         Assert.True(Play.Shown("MenuMusic"));
         Assert.False(Play.Shown("GameManager/GameScreen2"));
+        Play.Run(host, "play 0", "wait 3.2", "tap 1", "wait 10");
+        Assert.Equal("1 WINS", Wins(2, 1));
     }
 
     /// <summary>Plays a whole match of the game on screen: five rounds, each followed by next.</summary>
