@@ -41,7 +41,7 @@ public class TargetDisplayController : MonoBehaviour
 
 		for(int i = 0; i<m_buttons.Length;i++)
 		{
-			if(m_buttons[i].gameObject.activeInHierarchy)
+			if(m_buttons[i].gameObject.activeSelf)
 			{
 				m_button = m_buttons[i].gameObject;
 			}

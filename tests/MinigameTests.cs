@@ -116,6 +116,7 @@ public class MinigameTests
     {
         Host host = Play.Start("play 3", "tap 1", "wait 3.2");
         Assert.Equal(0, Score(Shuriken, 1));
+        Assert.Equal(Play.Get<Image>(Shuriken + "ChosenTarget").sprite.name, Play.Get<TargetDisplayController>(Shuriken + "PreGameTimer/TargetDisplay").m_button.name);
         Transform target = Target(1);
         Vector3 before = target.position;
         Play.Run(host, "tap 1");
