@@ -52,6 +52,9 @@ public class SettingsTests
         Assert.False(Play.Get<Toggle>("OptionsPanel/AudioPanel/SFX/Sound").isOn);
         Assert.True(Play.Get<Toggle>("OptionsPanel/AudioPanel/BGM/Sound").isOn);
         Assert.Equal("BGM 0.60", Play.Text("OptionsPanel/AudioPanel/BGMVolume"));
+        AudioManager.PlayLoopingClip(AudioManager.Audio.BGM, new AudioClip("Theme"));
+        AudioManager.PlayClip(AudioManager.Audio.BGM, new AudioClip("Gong"));
+        Assert.True(Play.Get<AudioSource>("AudioManager").loop);
     }
 
     [Fact]

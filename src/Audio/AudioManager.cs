@@ -161,9 +161,12 @@ namespace Audio
             Singleton<AudioManager>.Instance.Init();
             Debug.Log("PlayClip: " + (p_clip ? p_clip.name : "null"));
             // PlayOneShot leaves the source's clip in place, so a looping clip on the same channel
-            // keeps playing alongside.
+            // keeps playing alongside; only a channel with no such clip is set not to loop.
             Singleton<AudioManager>.Instance.sources[(int)p_audio].PlayOneShot(p_clip, p_volume);
-            Singleton<AudioManager>.Instance.sources[(int)p_audio].loop = false;
+            if (!Singleton<AudioManager>.Instance.sources[(int)p_audio].clip)
+            {
+                Singleton<AudioManager>.Instance.sources[(int)p_audio].loop = false;
+            }
         }
         /// <summary>
         /// Plays the looping clip.
