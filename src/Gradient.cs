@@ -63,15 +63,14 @@ public class Gradient : BaseMeshEffect
             }
         }
 
-        // When all vertices share one y the height is zero, and the division gives NaN or
-        // infinity.
+        // When all vertices share one y the height is zero, and every vertex gets bottomColor.
         float uiElementHeight = topY - bottomY;
         for (int i = 0; i < vertexCount; ++i)
         {
             UIVertex uiVertex = vertexList[i];
             // Example: bottomY 0, topY 100 and a vertex at 25 get 25% of the way from bottomColor
             // to topColor.
-            uiVertex.color = Color32.Lerp(bottomColor, topColor, (uiVertex.position.y - bottomY) / uiElementHeight);
+            uiVertex.color = Color32.Lerp(bottomColor, topColor, uiElementHeight > 0 ? (uiVertex.position.y - bottomY) / uiElementHeight : 0);
             vertexList[i] = uiVertex;
         }
     }

@@ -76,6 +76,7 @@ public class ReactionTimeController : GameController
         if (m_signalController)
         {
             m_signalController.OnFireSignal -= FireSignal;
+            m_signalController.OnChangeSignal -= ChangeSignalTime;
         }
     }    
 

@@ -27,7 +27,7 @@ public class TimerController : MonoBehaviour
 		}
 
 		// Seeds the text at zero so it is not blank before the first timer update; remaining time
-		// still needs a timer here.
+		// is written only when a timer is set.
 		UpdateTimer (0f);
 
 	}
@@ -47,7 +47,7 @@ public class TimerController : MonoBehaviour
 			m_timeElapsedText.text = p_timeElapsed.ToString (Format);
 		}
 
-		if (m_timeRemainingText)
+		if (m_timeRemainingText && m_timer)
 		{
 			m_timeRemainingText.text = (m_timer.Duration - p_timeElapsed).ToString (Format);
 		}
