@@ -187,7 +187,8 @@ public class GameArbiter : MonoBehaviour
 		// When every score is 0 the no-contest panel shows instead and no points are given out.
 		if(scoreTotal>0)
 		{
-			// NoTieBreaker empties the list; it is filled again so a repeat call sees this round as evaluated.
+			// NoTieBreaker empties the list; it is filled again so a repeat call sees this round as
+			// evaluated.
 			List<float> scores = new List<float> (m_scores);
 			NoTieBreaker ();
 			m_scores.AddRange (scores);
