@@ -9,7 +9,7 @@ public class BlockController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Expects the GameScreen two levels above this object, on the grandparent.
-		GameScreen gameScreen = transform.parent.transform.parent.GetComponent<GameScreen>() as GameScreen;
+		GameScreen gameScreen = transform.parent.transform.parent.GetComponent<GameScreen>();
 		gameScreen.m_blocks.Add (this.gameObject);
 	}
 	

@@ -145,7 +145,7 @@ public class GameScreen : MonoBehaviour
     {
         // Random.Range with int arguments excludes the upper bound, so the index stays below
         // m_games.Count; it is rolled every round, even when a fixed type is chosen.
-        m_randomType = (int)Random.Range(0, m_games.Count);
+        m_randomType = Random.Range(0, m_games.Count);
         if (m_selectGamePanel) m_selectGamePanel.SetActive(false);
         if (m_nextGame)
         {
@@ -160,7 +160,7 @@ public class GameScreen : MonoBehaviour
             // stack listeners unless the arbiter's Reset clears them.
             CurrentGame.AddGameEndListener(() => 
             {
-                Debug.Log("GetHighestScore: " +(float)GetHighestScore() + " <  RequiredScore: " + RequiredScore());
+                Debug.Log("GetHighestScore: " + GetHighestScore() + " <  RequiredScore: " + RequiredScore());
                 CurrentGame.EvaluateGame();
                 m_nextGame.gameObject.SetActive(true);
                 m_pauseButton.gameObject.SetActive(false);
@@ -237,7 +237,7 @@ public class GameScreen : MonoBehaviour
     public float RequiredScore()
     {
         // With the default 5 rounds this gives 2.5, so a player needs 3 round wins to pass it.
-        return (float)m_roundCount / 2.0f;
+        return m_roundCount / 2.0f;
     }
     /// <summary>
     /// Gets the highest score of all players

@@ -51,7 +51,7 @@ public class Pool : MonoBehaviour {
         // Therefore, m_objPools adds 1 more clone to the pool with the same tag.
         if (tester == 0) {
             // Creates the game object that will be assigned into the pool as a prefab
-            m_obj = (GameObject) Instantiate (m_objPool [0].gameObject, p_position, p_rotation);
+            m_obj = Instantiate (m_objPool [0].gameObject, p_position, p_rotation);
             m_obj.SetActive (true);
             // Change name
             m_obj.transform.name = m_objPool [0].name;

@@ -157,7 +157,7 @@ public class SymbolController : MonoBehaviour
             Destroy(m_selectedSymbolObject);
         }
 
-        m_selectedSymbolObject = Instantiate(m_objects[p_symbol]) as GameObject;
+        m_selectedSymbolObject = Instantiate(m_objects[p_symbol]);
         m_selectedSymbolObject.transform.SetParent(m_selectedSymbolAnchor);
         m_selectedSymbolObject.transform.localPosition = Vector3.zero;
         m_selectedSymbolObject.transform.localScale = Vector3.one;
@@ -208,7 +208,7 @@ public class SymbolController : MonoBehaviour
     /// </summary>
     public float TimeStart(int p_selectedObject)
     {
-        return (float)p_selectedObject / (float)m_objects.Count * m_timer.Duration;
+        return (float)p_selectedObject / m_objects.Count * m_timer.Duration;
     }
 
     /// <summary>

@@ -84,7 +84,7 @@ public class Timer : MonoBehaviour {
         while(OnTimerEnd.Count > 0) {
             System.Action m_action = OnTimerEnd.Dequeue();
             if(m_action != null) {
-                Debug.Log("OnTimerEndAction: " + m_action.Method.Name.ToString());
+                Debug.Log("OnTimerEndAction: " + m_action.Method.Name);
                 m_action();
             }
         }
@@ -118,7 +118,7 @@ public class Timer : MonoBehaviour {
 
     public void AddListener(System.Action m_action) {
         if(m_action != null) {
-            Debug.Log("AddListener: " + m_action.Method.Name.ToString());
+            Debug.Log("AddListener: " + m_action.Method.Name);
         }
         OnTimerEnd.Enqueue(m_action);
     }
