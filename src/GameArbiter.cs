@@ -49,8 +49,7 @@ public class GameArbiter : MonoBehaviour
 			return m_ranks;
 			}else
 			{
-				string[] a = new string[]{ "Win", "Lose","Lose","Lose" };
-				return a;
+				return new string[]{ "Win", "Lose","Lose","Lose" };
 			}
 		}
 	}
@@ -238,8 +237,6 @@ public class GameArbiter : MonoBehaviour
 
 
 
-
-	static Dictionary<string, int> h;
 
 	/// <summary>
 	/// Awards points from the highest score down, giving 6, then 4, 2 and 0 when there are no ties.

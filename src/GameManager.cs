@@ -86,23 +86,20 @@ public class GameManager : MonoBehaviour
 		switch (m_playerCount)
 		{
 			case 2:
-				int childIndex = 0;
-				GameScreen gameScreenForTwo = transform.GetChild(childIndex).GetComponent<GameScreen>();
-				transform.GetChild(childIndex).gameObject.SetActive(true);
+				GameScreen gameScreenForTwo = transform.GetChild(0).GetComponent<GameScreen>();
+				transform.GetChild(0).gameObject.SetActive(true);
 
 				gameScreenForTwo.InitGame(m_gameID);
 				break;
 			case 3:
-				childIndex = 1;
-				GameScreen gameScreenForThree = transform.GetChild(childIndex).GetComponent<GameScreen>();
-				transform.GetChild(childIndex).gameObject.SetActive(true);
+				GameScreen gameScreenForThree = transform.GetChild(1).GetComponent<GameScreen>();
+				transform.GetChild(1).gameObject.SetActive(true);
 
 				gameScreenForThree.InitGame(m_gameID);
 				break;
 			case 4:
-				childIndex = 2;
-				GameScreen gameScreenForFour = transform.GetChild(childIndex).GetComponent<GameScreen>();
-				transform.GetChild(childIndex).gameObject.SetActive(true);
+				GameScreen gameScreenForFour = transform.GetChild(2).GetComponent<GameScreen>();
+				transform.GetChild(2).gameObject.SetActive(true);
 
 				gameScreenForFour.InitGame(m_gameID);
 				break;

@@ -89,8 +89,6 @@ public class ShurikenAnimation : MonoBehaviour
 
     void OnDisable()
     {
-        Vector3 scale = m_rect.transform.localScale;
-
         m_timer = 0;
         CancelInvoke();
     }
