@@ -12,7 +12,7 @@ public class TreeController : MonoBehaviour
 	Transform m_tree;
 	[SerializeField]
 	TapFasterController m_controller;
-	float x;
+	float m_fallAngle;
 	[SerializeField]
 	Transform m_crack;
 	[SerializeField]
@@ -48,11 +48,11 @@ public class TreeController : MonoBehaviour
 			m_crack1.gameObject.SetActive(false);
 			m_crack2.fillAmount = 0;
 			m_mainTree.texture = m_brokenTree;
-			// x tracks the total rotation so far; at 50 degrees per second the tree stops after
-			// about 90 degrees, roughly 1.8 seconds.
-			x+=Time.deltaTime*50;
+			// m_fallAngle tracks the total rotation so far; at 50 degrees per second the tree stops
+			// after about 90 degrees, roughly 1.8 seconds.
+			m_fallAngle+=Time.deltaTime*50;
 			m_tree.gameObject.SetActive(true);
-			if(x<90)
+			if(m_fallAngle<90)
 			{
 				m_tree.transform.Rotate(0,0,Time.deltaTime*50);
 			}
@@ -68,7 +68,7 @@ public class TreeController : MonoBehaviour
 	public void Reset()
 	{
 		m_tree.transform.rotation = m_rot;
-		x=0;
+		m_fallAngle=0;
 		m_fall = false;
 		m_crack2.fillAmount = 0;
 		m_crackAmount = 0;
