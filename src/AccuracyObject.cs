@@ -150,11 +150,11 @@ public class AccuracyObject : MonoBehaviour {
     }
 
     // ==================== Get angle of deflection
-    Vector2 GetAngleOfDeflection(Vector2 m_velocity, Vector2 m_normal) {
+    Vector2 GetAngleOfDeflection(Vector2 p_velocity, Vector2 p_normal) {
         // Reflects the velocity across the contact normal: the tangential part stays and the
         // normal part changes sign. Example: (1,-1) against the normal (0,1) gives (1,1).
-        Vector2 proj = (Vector2.Dot(m_velocity, m_normal)/(Vector2.Dot(m_normal, m_normal)) * m_normal);
-        Vector2 mt = m_velocity - proj;
+        Vector2 proj = (Vector2.Dot(p_velocity, p_normal)/(Vector2.Dot(p_normal, p_normal)) * p_normal);
+        Vector2 mt = p_velocity - proj;
         return mt - proj;
     }
 }

@@ -446,11 +446,11 @@ public class GameArbiter : MonoBehaviour
 		}
 	}
 
-	public void AddGameEndListener (System.Action m_action)
+	public void AddGameEndListener (System.Action p_action)
 	{
 		if (m_timer)
 		{
-			m_timer.AddListener (m_action);
+			m_timer.AddListener (p_action);
 		}
 	}
 

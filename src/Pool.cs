@@ -29,15 +29,15 @@ public class Pool : MonoBehaviour {
     /// Create and transform.parent and call it a day!
     /// Prefab it.
     public GameObject Reuse(Pool p_parent, Vector3 p_position, Quaternion p_rotation) {
-        GameObject m_obj = null;
+        GameObject obj = null;
         int tester = 0;
         // This is the reuse part, the 2nd gameObject[0] is the actual alternative.
         for(int i=0;i<m_objPool.Count;i++) {
             if (!m_objPool [i].gameObject.activeInHierarchy) {
-                m_obj = m_objPool [i].gameObject;
-                m_obj.SetActive (true);
-                m_obj.transform.position = p_position;
-                m_obj.transform.rotation = p_rotation;
+                obj = m_objPool [i].gameObject;
+                obj.SetActive (true);
+                obj.transform.position = p_position;
+                obj.transform.rotation = p_rotation;
                 // Setting i to the end of the list stops the loop after the first inactive object
                 // found.
                 i = m_objPool.Count;
@@ -51,20 +51,20 @@ public class Pool : MonoBehaviour {
         // Therefore, m_objPools adds 1 more clone to the pool with the same tag.
         if (tester == 0) {
             // Creates the game object that will be assigned into the pool as a prefab
-            m_obj = Instantiate (m_objPool [0].gameObject, p_position, p_rotation);
-            m_obj.SetActive (true);
+            obj = Instantiate (m_objPool [0].gameObject, p_position, p_rotation);
+            obj.SetActive (true);
             // Change name
-            m_obj.transform.name = m_objPool [0].name;
-            // if m_childObjects is true m_obj.transform is the parent of m_trans
+            obj.transform.name = m_objPool [0].name;
+            // if m_childObjects is true p_parent.transform is the parent of obj
             if (m_childObjects) {
                 // The clone is parented only when m_childObjects is set. Otherwise it stays at the
                 // scene root.
-                m_obj.transform.parent = p_parent.transform;
+                obj.transform.parent = p_parent.transform;
             }
 
             // Result is added to the pool with the same tag.
-            m_objPool.Add (m_obj);
+            m_objPool.Add (obj);
         }
-        return m_obj;
+        return obj;
     }
 }

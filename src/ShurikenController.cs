@@ -34,11 +34,11 @@ public class ShurikenController : MonoBehaviour
 
                 if (touch.phase == TouchPhase.Began)
                 {
-                    int m_index = 0;
+                    int index = 0;
 
                     for (int a = 0; a < m_shurikens.transform.childCount; ++a)
                     {
-                        m_index = a;
+                        index = a;
 
                         if (!(m_shurikens.transform.GetChild(a).gameObject.activeInHierarchy))
                         {                           
@@ -48,8 +48,8 @@ public class ShurikenController : MonoBehaviour
                         }                        
                     }                   
 
-                    m_shurikens.transform.GetChild(m_index).GetComponent<RectTransform>().position = Input.GetTouch(i).position;
-                    m_shurikens.transform.GetChild(m_index).transform.gameObject.SetActive(true);
+                    m_shurikens.transform.GetChild(index).GetComponent<RectTransform>().position = Input.GetTouch(i).position;
+                    m_shurikens.transform.GetChild(index).transform.gameObject.SetActive(true);
                 }
             }
         }

@@ -60,8 +60,8 @@ public class Timer : MonoBehaviour {
     }
 
     /////// Instance function
-    private void UpdateTime(float m_deltaTime) {
-        TimeElapsed += m_deltaTime;
+    private void UpdateTime(float p_deltaTime) {
+        TimeElapsed += p_deltaTime;
         if(m_looping) {
             // In looping mode the modulo keeps the value under Duration, so the end check further
             // down can only fire in one-shot mode.
@@ -82,10 +82,10 @@ public class Timer : MonoBehaviour {
         // Items are dequeued before they run, so a listener that calls StopTimer will not run
         // itself a second time.
         while(OnTimerEnd.Count > 0) {
-            System.Action m_action = OnTimerEnd.Dequeue();
-            if(m_action != null) {
-                Debug.Log("OnTimerEndAction: " + m_action.Method.Name);
-                m_action();
+            System.Action action = OnTimerEnd.Dequeue();
+            if(action != null) {
+                Debug.Log("OnTimerEndAction: " + action.Method.Name);
+                action();
             }
         }
     }
@@ -116,11 +116,11 @@ public class Timer : MonoBehaviour {
         m_timeStopDelay = float.MaxValue;
     }
 
-    public void AddListener(System.Action m_action) {
-        if(m_action != null) {
-            Debug.Log("AddListener: " + m_action.Method.Name);
+    public void AddListener(System.Action p_action) {
+        if(p_action != null) {
+            Debug.Log("AddListener: " + p_action.Method.Name);
         }
-        OnTimerEnd.Enqueue(m_action);
+        OnTimerEnd.Enqueue(p_action);
     }
 
     public void ClearListeners() {
