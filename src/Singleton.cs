@@ -16,7 +16,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 		{
 			if (!m_instance)
 			{
-				m_instance = (T)FindObjectOfType(typeof(T));
+				m_instance = FindObjectOfType<T>();
 				if (!m_instance && !m_destroyed)
 				{
 					m_instance = new GameObject(typeof(T).Name).AddComponent<T>();
